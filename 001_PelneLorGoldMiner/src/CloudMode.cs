@@ -1,0 +1,11 @@
+namespace PelneLor.GoldMiner
+{
+    /// <summary>
+    /// Chooses whether a cloud keeps its size or grows.
+    /// </summary>
+    public enum CloudMode
+    {
+        ConstantSize,
+        GrowOverTime
+    }
+}
