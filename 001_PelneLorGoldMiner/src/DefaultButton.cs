@@ -51,10 +51,10 @@ namespace PelneLor.GoldMiner
             // In any state not listed here the button draws nothing at all.
             switch (State)
             {
-                case GameButtonState.BecamePressed:
+                case GameButtonState.Initialized:
                 case GameButtonState.Pressed:
-                case GameButtonState.BecameReleased:
-                case GameButtonState.CanceledAndReleased:
+                case GameButtonState.Released:
+                case GameButtonState.Idle:
                     //============ Draw the background ============
                     if (Texture != null)
                     {

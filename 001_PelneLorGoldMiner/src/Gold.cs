@@ -4,10 +4,8 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using FarseerPhysics.Dynamics;
-using FarseerPhysics.Factories;
 using System.Threading;
 using PelneLor.Library;
-using GoldMinerDataType;
 
 namespace PelneLor.GoldMiner
 {
@@ -205,7 +203,7 @@ namespace PelneLor.GoldMiner
                     score = 0;
                     Texture = GameContents.TextureBag1;
                     break;
-                case GoldType.Bomb:
+                case GoldType.Bomb1:
                     HookSpeedModifier = 2f;
                     score = 0;
                     Texture = GameContents.TextureBomb1;
@@ -215,7 +213,7 @@ namespace PelneLor.GoldMiner
                     score = 0;
                     Texture = GameContents.TextureBook1;
                     break;
-                case GoldType.Diamond:
+                case GoldType.Diamond1:
                     HookSpeedModifier = 2f;
                     score = 600;
                     Texture = GameContents.TextureDiamond1;
@@ -318,7 +316,7 @@ namespace PelneLor.GoldMiner
         {
             switch (this.Type)
             {
-                case GoldType.Bomb:
+                case GoldType.Bomb1:
                     GameContents.GameData.Bomb += 1;
                     ApplyItem("Bomb");
                     break;
@@ -333,7 +331,7 @@ namespace PelneLor.GoldMiner
                     // 40 * 5 = 200.
                     ApplyScore(score * (1 + 2 * GameContents.GameData.Knowledge));
                     break;
-                case GoldType.Diamond:
+                case GoldType.Diamond1:
                     // Each Knowledge point adds 20 percent, e.g. at Knowledge 1 a diamond gives
                     // 720.
                     ApplyScore((int)(score * (1 + 0.2f * GameContents.GameData.Knowledge)));
@@ -402,7 +400,7 @@ namespace PelneLor.GoldMiner
             switch (GameContents.GameData.Difficulty)
             {
                 case Difficulty.Easy:
-                    // Easy gives 10 percent more and harder levels less, truncated: 100 on Master
+                    // Easy gives 10 percent more and harder levels less, truncated: 100 on Expert
                     // gives 75.
                     finalScore = (int)(score * 1.1);
                     break;
@@ -412,7 +410,7 @@ namespace PelneLor.GoldMiner
                 case Difficulty.Hard:
                     finalScore = (int)(score * .9);
                     break;
-                case Difficulty.Master:
+                case Difficulty.Expert:
                     finalScore = (int)(score * .75);
                     break;
                 default:

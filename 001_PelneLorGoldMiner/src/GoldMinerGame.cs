@@ -1,9 +1,6 @@
 #region Using Statements
 using System;
-using FarseerPhysics.DebugView;
 using FarseerPhysics.Dynamics;
-using FarseerPhysics.Factories;
-using GoldMinerDataType;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;

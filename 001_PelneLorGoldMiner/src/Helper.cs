@@ -2,13 +2,10 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using FarseerPhysics.Dynamics;
-using FarseerPhysics.Factories;
 using PelneLor.Library;
-using FarseerPhysics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Audio;
-using GoldMinerDataType;
 
 namespace PelneLor.GoldMiner
 {

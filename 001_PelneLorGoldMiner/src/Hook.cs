@@ -336,7 +336,7 @@ namespace PelneLor.GoldMiner
 
             // Bomb and TNT items explode on contact and clear every active item within 100 units.
             // The hook then reels back empty.
-            if (g.Type == GoldType.Bomb || g.Type == GoldType.TNT)
+            if (g.Type == GoldType.Mine1 || g.Type == GoldType.Mine2)
             {
                 GameContents.SoundBomb1.Play();
                 GameContents.GameEffects["mine1"].Trigger(Screen.ConvertWorldToScreen(Position));                
@@ -358,7 +358,7 @@ namespace PelneLor.GoldMiner
 
                 State = HookState.Moving;
             }
-            else if (g.Type == GoldType.Animal)
+            else if (g.Type == GoldType.Animal1)
             {
                 GameContents.SoundAnimal1.Play();
             }

@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using PelneLor.Library;
 using Microsoft.Xna.Framework.Graphics;
-using FarseerPhysics.Factories;
 using FarseerPhysics.Dynamics;
 
 namespace PelneLor.GoldMiner

@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using PelneLor.Library;
-using PelneLor.MSArcade;
 
 namespace PelneLor.GoldMiner
 {

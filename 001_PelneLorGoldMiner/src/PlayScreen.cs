@@ -52,12 +52,12 @@ namespace PelneLor.GoldMiner
         /// </summary>
         private GoldType[] endlessRespawnTypes = new GoldType[] 
         {
-            GoldType.FossilN, 
+            GoldType.Special1, 
             GoldType.Gold1, GoldType.Gold2, GoldType.Gold3, GoldType.Gold2, GoldType.Gold3, GoldType.Gold2, GoldType.Rock3, GoldType.Gold2, 
             GoldType.Gold1, GoldType.Gold2, GoldType.Rock3, GoldType.Gold2, GoldType.Rock3, GoldType.Gold2, GoldType.Rock2, GoldType.Gold2, 
-            GoldType.Bomb, GoldType.Gold2, GoldType.Bomb, GoldType.Gold2, GoldType.Present, GoldType.Gold2, GoldType.Rock4, GoldType.Gold2, 
-            GoldType.Rock1, GoldType.Gold2, GoldType.Rock4, GoldType.Gold2, GoldType.Fossil1, GoldType.Gold2, GoldType.Rock4, GoldType.Gold2, 
-            GoldType.Fossil2, GoldType.Gold2, GoldType.Gold2, GoldType.Gold2, GoldType.Gold2, GoldType.Gold2, GoldType.Gold2, GoldType.Gold2, 
+            GoldType.Mine1, GoldType.Gold2, GoldType.Mine1, GoldType.Gold2, GoldType.Bag1, GoldType.Gold2, GoldType.Rock3, GoldType.Gold2, 
+            GoldType.Rock1, GoldType.Gold2, GoldType.Rock3, GoldType.Gold2, GoldType.Special1, GoldType.Gold2, GoldType.Rock3, GoldType.Gold2, 
+            GoldType.Special1, GoldType.Gold2, GoldType.Gold2, GoldType.Gold2, GoldType.Gold2, GoldType.Gold2, GoldType.Gold2, GoldType.Gold2, 
             GoldType.Gold2, GoldType.Gold2
         };
 
@@ -271,7 +271,7 @@ namespace PelneLor.GoldMiner
                 endlessLasRespawn = TotalActualGameTime;
                 var gold = GameObjectPool.Get<Gold>();
                 // The upper bound is exclusive and is capped at the pool size. During the first 5
-                // seconds maxCount is 0, so Random.Next(0, 0) returns index 0 (FossilN).
+                // seconds maxCount is 0, so Random.Next(0, 0) returns index 0 (Special1).
                 int maxCount = (int)TotalActualGameTime.TotalSeconds/5 > endlessRespawnTypes.Count() ? endlessRespawnTypes.Count() : (int)TotalActualGameTime.TotalSeconds/5;
                 gold.SetType(endlessRespawnTypes[Random.Next(0, maxCount)]);
                 // New pieces enter from off the left edge at a random height inside the lava band.
@@ -386,11 +386,11 @@ namespace PelneLor.GoldMiner
             SpriteBatch.Draw(GameContents.TextureMoneyBack1, scoreScreenPosition, null, Tint, 0, Vector2.Zero, 1f, SpriteEffects.None, 0);
             
             SpriteBatch.DrawTextureString(GameContents.TextureMoneyFont, GameContents.MoneyFontOffsets, DisplayScore.ToString(), scoreScreenPosition + new Vector2(83, 21), 
-                                          TextureStringAlignment.Right, 0.9f, 0, 0, Tint);
+                                          TextureStringAlignment.CenterRight, 0.9f, 0, 0, Tint);
 
             SpriteBatch.Draw(GameContents.TextureBombBack1, bombButtonScreenPosition, null, Tint, 0, Vector2.Zero, 1f, SpriteEffects.None, 0);
             SpriteBatch.DrawTextureString(GameContents.TextureTimeFont2, GameContents.TimeFont2Offsets, GameContents.GameData.Bomb.ToString(), bombButtonScreenPosition + new Vector2(65, 21), 
-                                          TextureStringAlignment.Right, 0.8f, 0, 0, Tint);
+                                          TextureStringAlignment.CenterRight, 0.8f, 0, 0, Tint);
             SpriteBatch.Draw(GameContents.TextureTimeBack1, timerScreenPosition, null, Tint, 0, new Vector2(0.5f * GameContents.TextureTimeBack1.Width, 0.5f * GameContents.TextureTimeBack1.Height), 1f, SpriteEffects.None, 0);
             
             if (State == PlayScreenState.Playing || State == PlayScreenState.Closing)
@@ -401,7 +401,7 @@ namespace PelneLor.GoldMiner
                 // every second and stays at 0.9 for the rest.
                 SpriteBatch.DrawTextureString(Timer.TotalSeconds < 10 && GameContents.GameData.CurrentLevel > 0 ? GameContents.TextureTimeFont2 : GameContents.TextureTimeFont1, 
                                               Timer.TotalSeconds < 10 && GameContents.GameData.CurrentLevel > 0 ? GameContents.TimeFont2Offsets : GameContents.TimeFont1Offsets, 
-                                              time, timerScreenPosition + new Vector2(2, -2), TextureStringAlignment.Right, 
+                                              time, timerScreenPosition + new Vector2(2, -2), TextureStringAlignment.CenterRight, 
                                               0.001f*(TotalActualGameTime.Milliseconds < 500 ? 1400 - TotalActualGameTime.Milliseconds : 900), 0, 0, Tint);
             }
         }

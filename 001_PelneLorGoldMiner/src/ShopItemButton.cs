@@ -106,7 +106,7 @@ namespace PelneLor.GoldMiner
             var builder = new StringBuilder();
             switch (type)
             {
-                case ShopItemType.Dynamite:
+                case ShopItemType.Bomb:
                     BuyAction = () => GameContents.GameData.Bomb++;
                     Cost = 25;
                     Texture = GameContents.TextureBomb1;
@@ -114,7 +114,7 @@ namespace PelneLor.GoldMiner
                     builder.AppendLine("Help to blast whatever you");
                     builder.AppendLine("grab.");
                     break;
-                case ShopItemType.GEO:
+                case ShopItemType.Knowledge:
                     BuyAction = () => GameContents.GameData.Knowledge++;
                     Cost = 80;
                     Texture = GameContents.TextureBook1;
@@ -122,7 +122,7 @@ namespace PelneLor.GoldMiner
                     builder.AppendLine("Makes rocks, diamonds and");
                     builder.AppendLine("fossils more valuable");
                     break;
-                case ShopItemType.Clover:
+                case ShopItemType.Luck:
                     BuyAction = () => GameContents.GameData.Luck++;
                     Cost = 25;
                     Texture = GameContents.TextureFlower1;
@@ -130,7 +130,7 @@ namespace PelneLor.GoldMiner
                     builder.AppendLine("Increase the chance to get");
                     builder.AppendLine("more money from Grab Bags!");
                     break;
-                case ShopItemType.Hotdog:
+                case ShopItemType.Strength:
                     BuyAction = () => GameContents.GameData.Strength++;
                     Cost = 100;
                     Texture = GameContents.TextureFood1;

@@ -62,7 +62,7 @@ namespace PelneLor.GoldMiner
 				// No saved data means a fresh start at level 1.
 				data = new GameData { CurrentLevel = 1 };
 			}
-			GameContents.GameData = data;
+			GameContents.GameData = (GameData)data;
 
 			State = TitleScreenState.Playing;
 			lastCloudRespawn = TimeSpan.Zero;
@@ -118,7 +118,7 @@ namespace PelneLor.GoldMiner
 						// is locked, even though the button is still drawn with the locked
 						// texture.
 						GameContents.GameData.CurrentLevel = -1;
-						GameContents.GameData.Difficulty = Difficulty.Medium;
+						GameContents.GameData.Difficulty = Difficulty.Normal;
 						State = TitleScreenState.Closing;
 						backgroundSound.Stop();
 					}

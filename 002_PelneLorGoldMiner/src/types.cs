@@ -5,7 +5,8 @@ namespace PelneLor.GoldMiner
         Easy,
         Normal,
         Hard,
-        Expert
+        Expert,
+        Endless
     }
 
     /// <summary>

@@ -22,10 +22,10 @@ namespace PelneLor.Library
             this.gameScreen = screen;
         }
 
-        public GameObject Get<T>() 
+        public T Get<T>() where T : GameObject
         {
             Type t = typeof(T);
-            return Get(t);
+            return (T)Get(t);
         }
 
         /// <summary>

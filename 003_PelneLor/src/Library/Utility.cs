@@ -4,7 +4,7 @@ using Microsoft.Xna.Framework.Graphics;
 
 namespace PelneLor.Library
 {
-    public class Utility
+    public static class Utility
     {
         /// <summary>
         /// Replaces each pixel's R, G and B with one weighted luminance value and keeps alpha. For
@@ -33,7 +33,7 @@ namespace PelneLor.Library
         /// <summary>
         /// Convenience overload that applies the same scale to both axes.
         /// </summary>
-        public static void DrawTextureString(SpriteBatch spriteBatch, Texture2D texture, Dictionary<char, Rectangle> characterMapping, string text, Vector2 position, TextureStringAlignment alignment, float scale, float rotation, float spacing, Color color, SpriteEffects effects, float layerDepth)
+        public static void DrawTextureString(this SpriteBatch spriteBatch, Texture2D texture, Dictionary<char, Rectangle> characterMapping, string text, Vector2 position, TextureStringAlignment alignment, float scale, float rotation, float spacing, Color color, SpriteEffects effects = SpriteEffects.None, float layerDepth = 0)
         {
             DrawTextureString(spriteBatch, texture, characterMapping, text, position, alignment, new Vector2(scale, scale), rotation, spacing, color, effects, layerDepth);
         }
@@ -42,7 +42,7 @@ namespace PelneLor.Library
         /// Draws text one glyph at a time from a texture atlas. Every character must be a key in
         /// characterMapping, or the dictionary lookup throws. An empty string draws nothing.
         /// </summary>
-        public static void DrawTextureString(SpriteBatch spriteBatch, Texture2D texture, Dictionary<char, Rectangle> characterMapping, string text, Vector2 position, TextureStringAlignment alignment, Vector2 scale, float rotation, float spacing, Color color, SpriteEffects effects, float layerDepth)
+        public static void DrawTextureString(this SpriteBatch spriteBatch, Texture2D texture, Dictionary<char, Rectangle> characterMapping, string text, Vector2 position, TextureStringAlignment alignment, Vector2 scale, float rotation, float spacing, Color color, SpriteEffects effects, float layerDepth)
         {
             float totalWidth = 0;
             float totalHeight = 0;
