@@ -128,6 +128,57 @@ namespace GoldMiner.Tests
             GameContents.IsTrialMode = Guide.IsTrialMode;
         }
 
+        /// <summary>
+        /// Starts a level the way the level card does, and steps through the GO countdown.
+        /// </summary>
+        public PlayScreen StartLevel(int level, Difficulty difficulty = Difficulty.Normal)
+        {
+            GameContents.GameData = new GameData { CurrentLevel = level, Difficulty = difficulty };
+            Game.ScreenManager.SetActiveScreen("play");
+            PlayScreen play = Screen<PlayScreen>("play");
+            play.StartCurrentLevel();
+            FramesUntil(() => play.State == PlayScreenState.Playing);
+            return play;
+        }
+
+        public Gold Place(PlayScreen play, GoldType type, float x, float y)
+        {
+            Gold gold = play.GameObjectPool.Get<Gold>();
+            gold.SetType(type);
+            gold.Position = new Vector2(x, y);
+            return gold;
+        }
+
+        /// <summary>
+        /// Stops the claw's swing pointing at a world point, then taps the play field to launch it.
+        /// </summary>
+        public Hook Launch(PlayScreen play, float x, float y)
+        {
+            Hook hook = play.Hooks[0];
+            Vector2 direction = new Vector2(x, y) - hook.Miner.Position;
+            hook.angle = Math.Atan2(direction.X, direction.Y);
+            hook.step = 0;
+            Frame();
+            Tap(400, 240);
+            return hook;
+        }
+
+        public string Console(Action action)
+        {
+            StringWriter output = new StringWriter();
+            TextWriter original = System.Console.Out;
+            System.Console.SetOut(output);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                System.Console.SetOut(original);
+            }
+            return output.ToString();
+        }
+
         public object Field(object target, string name)
         {
             return target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
