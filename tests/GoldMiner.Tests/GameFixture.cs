@@ -156,7 +156,10 @@ namespace GoldMiner.Tests
         {
             Hook hook = play.Hooks[0];
             Vector2 direction = new Vector2(x, y) - hook.Miner.Position;
+            // The swing runs from a little past PI / 2 to a little short of 3 PI / 2.
             hook.angle = Math.Atan2(direction.X, direction.Y);
+            if (hook.angle < 0)
+                hook.angle += 2 * Math.PI;
             hook.step = 0;
             Frame();
             Tap(400, 240);

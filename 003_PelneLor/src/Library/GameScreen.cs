@@ -82,6 +82,9 @@ namespace PelneLor.Library
             // Zero gravity by default.
             this.World = new World(new Vector2(0, 0));
             this.WorldToScreenRatio = 1.0f;
+            // The screen steps its world before its objects update, whatever order MonoGame keeps
+            // for components of equal UpdateOrder, so objects see this frame's positions.
+            this.UpdateOrder = -1;
 
             // The sensor starts at construction. The handler below keeps the latest reading in
             // AccelerometerReading.
