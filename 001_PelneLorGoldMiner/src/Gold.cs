@@ -343,11 +343,11 @@ namespace PelneLor.GoldMiner
                     break;
                 case GoldType.Flower1:
                     GameContents.GameData.Luck += 1;
-                    ApplyItem("Luck +");
+                    ApplyItem("Luck");
                     break;
                 case GoldType.Food1:
                     GameContents.GameData.Strength += 1;
-                    ApplyItem("Strength +");
+                    ApplyItem("Strength");
                     break;
                 case GoldType.Special1:
                     // Special1 gains tenfold base per Knowledge point, e.g. 50 * 11 = 550 at
