@@ -21,14 +21,19 @@ namespace GoldMiner.Tests
             this.game = game;
         }
 
-        private void TimeUp(PlayScreen play)
+        /// <summary>
+        /// Runs the level's clock out with the given score and waits for the overlay to slide in.
+        /// </summary>
+        private PlayScreenTimeUpLayer TimeUp(PlayScreen play, int score)
         {
+            GameContents.GameData.CurrentScore = score;
             play.Timer = TimeSpan.FromMilliseconds(50);
             Assert.True(game.FramesUntil(() => play.State == PlayScreenState.TimeUp, 10));
             GameScreenLayer layer = play.Layers["timeup"];
             Assert.True(layer.IsActive);
             Assert.True(game.FramesUntil(() => (int)game.Field(layer, "baseOffSet") == 0, 60));
             game.Frame();
+            return (PlayScreenTimeUpLayer)layer;
         }
 
         [Fact]
@@ -59,10 +64,7 @@ namespace GoldMiner.Tests
         [Fact]
         public void TimeUp_PassedLevelShowsYouWinAndNextLevelSaves()
         {
-            PlayScreen play = game.StartLevel(1);
-            GameContents.GameData.CurrentScore = 700;
-            TimeUp(play);
-            PlayScreenTimeUpLayer layer = (PlayScreenTimeUpLayer)play.Layers["timeup"];
+            PlayScreenTimeUpLayer layer = TimeUp(game.StartLevel(1), 700);
             Assert.Equal(PlayScreenTimeUpLayerMode.RegularPass, layer.Mode);
             Assert.Equal("YOU WIN", game.Field(layer, "title"));
 
@@ -76,10 +78,7 @@ namespace GoldMiner.Tests
         [Fact]
         public void TimeUp_FailedLevelShowsYouLoseAndRetries()
         {
-            PlayScreen play = game.StartLevel(1);
-            GameContents.GameData.CurrentScore = 100;
-            TimeUp(play);
-            PlayScreenTimeUpLayer layer = (PlayScreenTimeUpLayer)play.Layers["timeup"];
+            PlayScreenTimeUpLayer layer = TimeUp(game.StartLevel(1), 100);
             Assert.Equal(PlayScreenTimeUpLayerMode.RegularFail, layer.Mode);
             Assert.Equal("YOU LOSE", game.Field(layer, "title"));
 
@@ -91,10 +90,9 @@ namespace GoldMiner.Tests
         [Fact]
         public void TimeUp_TrialEndsAtLevelThreeWithTheBuyPrompt()
         {
-            PlayScreen play = game.StartLevel(3);
-            GameContents.GameData.CurrentScore = 5000;
-            string output = game.Console(() => TimeUp(play));
-            Assert.Equal(PlayScreenTimeUpLayerMode.TrialEnd, ((PlayScreenTimeUpLayer)play.Layers["timeup"]).Mode);
+            PlayScreenTimeUpLayer layer = null;
+            string output = game.Console(() => layer = TimeUp(game.StartLevel(3), 5000));
+            Assert.Equal(PlayScreenTimeUpLayerMode.TrialEnd, layer.Mode);
             Assert.Contains("Buy Full Game", output);
 
             output = game.Console(() => game.Tap(550, 330));
@@ -108,10 +106,8 @@ namespace GoldMiner.Tests
             game.SetTrial(false);
             try
             {
-                PlayScreen play = game.StartLevel(30, Difficulty.Hard);
-                GameContents.GameData.CurrentScore = 30000;
-                TimeUp(play);
-                Assert.Equal(PlayScreenTimeUpLayerMode.RegularEnd, ((PlayScreenTimeUpLayer)play.Layers["timeup"]).Mode);
+                PlayScreenTimeUpLayer layer = TimeUp(game.StartLevel(30, Difficulty.Hard), 30000);
+                Assert.Equal(PlayScreenTimeUpLayerMode.RegularEnd, layer.Mode);
                 GameData saved = (GameData)game.Game.LoadGameData<GameData>();
                 Assert.True(saved.EndlessModeEnabled);
                 Assert.True(saved.ExpertModeEnabled);
