@@ -7,6 +7,7 @@ namespace PelneLor.GoldMiner
             using (var game = new GoldMinerGame())
             {
                 game.Components.Add(new Stubs.Touch.TouchScreen(game));
+                game.Components.Add(new Stubs.Back.BackButton(game));
                 game.Run();
             }
         }

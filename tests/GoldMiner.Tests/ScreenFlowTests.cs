@@ -1,6 +1,12 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using PelneLor.GoldMiner;
 using PelneLor.Library;
+using Stubs.Back;
 using Xunit;
 
 namespace GoldMiner.Tests
@@ -198,6 +204,47 @@ namespace GoldMiner.Tests
             game.Tap(400, 240);
             Assert.False(credits.IsActive);
             Assert.Equal(TitleScreenState.Playing, title.State);
+        }
+
+        [Fact]
+        public void Back_EscapeLeavesTheStoryForTheTitle_PausesPlayAndResumesIt()
+        {
+            // The fixture runs no platform loop, so each frame here first runs the platform's SDL
+            // event pass, which opens the virtual controller and shows its Back button to GamePad.
+            object platform = typeof(Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game.Game);
+            MethodInfo eventPass = platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance);
+            List<Keys> keys = (List<Keys>)game.Field(platform, "_keys");
+            Action pressEscape = () =>
+            {
+                keys.Add(Keys.Escape);
+                for (int i = 0; i < 3; i++)
+                {
+                    eventPass.Invoke(platform, null);
+                    game.Frame();
+                    keys.Remove(Keys.Escape);
+                }
+            };
+            BackButton back = new BackButton(game.Game);
+            game.Game.Components.Add(back);
+            try
+            {
+                GameContents.GameData = new GameData { CurrentLevel = 1 };
+                game.Go("story");
+                pressEscape();
+                Assert.IsType<TitleScreen>(game.Screens.ActiveScreen);
+
+                PlayScreen play = game.StartLevel(1);
+                pressEscape();
+                Assert.Equal(PlayScreenState.Paused, play.State);
+                Assert.True(play.Layers["menu"].IsActive);
+                pressEscape();
+                Assert.Equal(PlayScreenState.Playing, play.State);
+                Assert.False(play.Layers["menu"].IsActive);
+            }
+            finally
+            {
+                game.Game.Components.Remove(back);
+            }
         }
 
         [Fact]
