@@ -214,6 +214,7 @@ namespace GoldMiner.Tests
             object platform = typeof(Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game.Game);
             MethodInfo eventPass = platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance);
             List<Keys> keys = (List<Keys>)game.Field(platform, "_keys");
+            // Escape is down for one frame; SDL shows the Back press at the next event pass.
             Action pressEscape = () =>
             {
                 keys.Add(Keys.Escape);
