@@ -285,11 +285,12 @@ namespace PelneLor.GoldMiner
 
             if (GameObjectPool.ActiveObjects.Keys.Contains(typeof(Gold)))
             {
-                var lavaObjects = GameObjectPool.ActiveObjects[typeof(Gold)].Where(x => x.Position.Y < GameContents.TextureLava1.Height).ToList();
+                var lavaObjects = GameObjectPool.ActiveObjects[typeof(Gold)].Where(x => x.Position.Y < GameContents.TextureLava1.Height && Hooks[0].Gold != x).ToList();
                 foreach (var lavaObject in lavaObjects)
                 {
                     // Pieces that have drifted past the right edge go back to the pool instead of
-                    // wrapping round as they do in volcano levels.
+                    // wrapping round as they do in volcano levels. As there, the held piece stays
+                    // with the hook.
                     if (lavaObject.Position.X > 800)
                     {
                         GameObjectPool.Recycle(lavaObject);

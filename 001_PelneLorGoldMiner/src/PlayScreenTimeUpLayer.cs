@@ -281,19 +281,18 @@ namespace PelneLor.GoldMiner
                 MainGame.ScreenManager.SetActiveScreen("title");
             }
 
-            if (asyncResult != null)
+            if (asyncResult != null && asyncResult.IsCompleted && !Guide.IsVisible)
             {
                 // Only the trial box's "Buy Now" has index 1. The single "OK" of the unlock box is
                 // index 0, so that box never opens the marketplace.
                 int? returnValue = Guide.EndShowMessageBox(asyncResult);
 
-                if (returnValue == 1 && !Guide.IsVisible)
+                // A box is ended once, after it has closed, so later frames leave it alone.
+                asyncResult = null;
+
+                if (returnValue == 1)
                 {
                     Guide.ShowMarketplace(PlayerIndex.One);
-
-                    // Clearing the result stops the marketplace from being opened again on later
-                    // frames.
-                    asyncResult = null;
                 }
             }
 

@@ -27,7 +27,8 @@ namespace PelneLor.GoldMiner
         }
         public override void Draw(GameTime gameTime)
         {
-            // The scale grows with total game time, not with the popup's own age.
+            // TotalActualGameTime is the popup's own age: the pool's Get enables it, which restarts
+            // its clock.
             float scale = 1 + 0.001f * (float)TotalActualGameTime.TotalMilliseconds;
 
             SpriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.Additive);
@@ -60,15 +61,15 @@ namespace PelneLor.GoldMiner
             else
             {
                 Utility.DrawTextureString(SpriteBatch, GameContents.TextureDefaultFont1, GameContents.DefaultFontOffsets, Text,
-                    Screen.ConvertWorldToScreen(Position), TextureStringAlignment.Center, scale, 0, 0, Screen.Tint, SpriteEffects.None, 0);
+                    Screen.ConvertWorldToScreen(Position), TextureStringAlignment.Center, scale, 0, 0, Tint, SpriteEffects.None, 0);
             }
             SpriteBatch.End();
             base.Draw(gameTime);
         }
         public override void Update()
         {
-            // The alpha is recomputed from the total game time every update, not reduced a step at
-            // a time.
+            // Each update takes 0.02 per millisecond of the popup's age off the alpha, so the fade
+            // speeds up and ends after about 0.9 seconds.
             Tint.A = (byte)MathHelper.Clamp(Tint.A - 0.02f * (float)TotalActualGameTime.TotalMilliseconds, 0, 255);
             if (Tint.A == 0)
             {

@@ -158,7 +158,11 @@ namespace PelneLor.GoldMiner
 				}
 
 				
-				backgroundSound = GameContents.SoundGameOver1.CreateInstance();
+				// One instance serves every return to the title.
+				if( backgroundSound == null )
+				{
+					backgroundSound = GameContents.SoundGameOver1.CreateInstance();
+				}
 				#endregion
 			}
 

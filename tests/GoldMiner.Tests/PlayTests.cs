@@ -165,6 +165,14 @@ namespace GoldMiner.Tests
             game.Frame();
             Assert.True(spawned[0].Position.X > x);
 
+            // A piece caught in the lava near the right edge is held there, not recycled.
+            play.GameObjectPool.RecycleType(typeof(Gold));
+            Hook hook = game.Launch(play, 800, 20);
+            Assert.True(game.FramesUntil(() => hook.Position.X > 785, 150));
+            Gold held = game.Place(play, GoldType.Gold2, hook.Position.X, hook.Position.Y);
+            Assert.True(game.FramesUntil(() => hook.State == HookState.Idle || !held.IsActive, 300));
+            Assert.Equal(HookState.Idle, hook.State);
+
             GameContents.GameData.CurrentScore = 300;
             game.Place(play, GoldType.Mine1, 400, 200);
             game.Launch(play, 400, 200);
