@@ -1,5 +1,5 @@
 // Stand-in for the phone's accelerometer (Microsoft.Devices.Sensors): a desktop has no such
-// sensor, so it starts but never raises ReadingChanged.
+// sensor, so it starts and stops but never raises ReadingChanged.
 using System;
 
 namespace Microsoft.Devices.Sensors
@@ -18,6 +18,10 @@ namespace Microsoft.Devices.Sensors
 #pragma warning restore CS0067
 
         public void Start()
+        {
+        }
+
+        public void Stop()
         {
         }
     }

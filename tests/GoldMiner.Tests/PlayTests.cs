@@ -150,6 +150,13 @@ namespace GoldMiner.Tests
             game.Tap(50, 40);
             game.Tap(400, 390);
             Assert.IsType<StoryScreen>(game.Screens.ActiveScreen);
+
+            // The lava layer, active after the menu, does not pass RESUME's touch on to the claw.
+            play = game.StartLevel(21);
+            game.Tap(50, 40);
+            game.Tap(400, 230);
+            Assert.Equal(PlayScreenState.Playing, play.State);
+            Assert.Equal(HookState.Idle, play.Hooks[0].State);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -168,10 +169,17 @@ namespace GoldMiner.Tests
             Assert.Equal(3, ((GameData)game.Game.LoadGameData<GameData>("other")).CurrentLevel);
             Assert.Null(game.Game.LoadGameData<GameData>("never-saved"));
             Assert.NotEmpty(System.IO.Directory.GetFiles(game.DataHome, "SaveGameData_Default.xml", System.IO.SearchOption.AllDirectories));
+
+            // A save or load that throws closes its file, so the slot can be written again.
+            Assert.Throws<NotSupportedException>(() => game.Game.SaveGameData("broken", new Dictionary<string, int>()));
+            game.Game.SaveGameData("broken", "not game data");
+            Assert.Throws<InvalidOperationException>(() => game.Game.LoadGameData<GameData>("broken"));
+            game.Game.SaveGameData("broken", new GameData { CurrentLevel = 4 });
+            Assert.Equal(4, ((GameData)game.Game.LoadGameData<GameData>("broken")).CurrentLevel);
         }
 
         [Fact]
-        public void DrawTextureString_CentresOnThePosition_AdvancesByScaledWidthAndSpacing()
+        public void DrawTextureString_AlignsOnThePosition_AdvancesByScaledWidthAndSpacing()
         {
             GraphicsDevice device = game.Game.GraphicsDevice;
             Texture2D atlas = new Texture2D(device, 4, 2);
@@ -191,10 +199,18 @@ namespace GoldMiner.Tests
 
             pixels = Render(device, batch => batch.DrawTextureString(atlas, glyphs, "ab", new Vector2(10, 10),
                                                                      TextureStringAlignment.CenterRight, 2, 0, 0, Color.White));
-            // No origin for CenterRight: a covers 10..13 at scale 2, b follows at 14.
+            // CenterRight at scale 2: the 8x4 run ends at x 10 and is centred on y 10.
+            Assert.Equal(Color.Red, pixels[8 * 32 + 2]);
+            Assert.Equal(Color.Red, pixels[11 * 32 + 5]);
+            Assert.Equal(Color.Lime, pixels[8 * 32 + 9]);
+            Assert.Equal(Color.Transparent, pixels[8 * 32 + 10]);
+            Assert.Equal(Color.Transparent, pixels[12 * 32 + 2]);
+
+            pixels = Render(device, batch => batch.DrawTextureString(atlas, glyphs, "ab", new Vector2(10, 10),
+                                                                     TextureStringAlignment.TopLeft, 1, 0, 0, Color.White));
+            // TopLeft: the run starts at the position.
             Assert.Equal(Color.Red, pixels[10 * 32 + 10]);
-            Assert.Equal(Color.Red, pixels[13 * 32 + 13]);
-            Assert.Equal(Color.Lime, pixels[10 * 32 + 14]);
+            Assert.Equal(Color.Lime, pixels[11 * 32 + 13]);
             Assert.Equal(Color.Transparent, pixels[9 * 32 + 10]);
         }
 

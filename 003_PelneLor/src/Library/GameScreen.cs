@@ -359,7 +359,7 @@ namespace PelneLor.Library
 
                     // Marks the body origin with lines 5 world units each way, red vertical and
                     // blue horizontal.
-                    PrimitiveBatch.Begin(PrimitiveType.LineStrip);
+                    PrimitiveBatch.Begin(PrimitiveType.LineList);
                     PrimitiveBatch.AddVertex(ConvertWorldToScreen(body.Position.X, body.Position.Y - 5), Color.Red);
                     PrimitiveBatch.AddVertex(ConvertWorldToScreen(body.Position.X, body.Position.Y + 5), Color.Red);
                     PrimitiveBatch.AddVertex(ConvertWorldToScreen(body.Position.X - 5, body.Position.Y), Color.Blue);
@@ -429,6 +429,17 @@ namespace PelneLor.Library
 
         void IDisposable.Dispose()
         {
+            // Stops the sensor started at construction and frees the batches.
+            Accelerometer.Stop();
+            Accelerometer.ReadingChanged -= AccelerometerReadingChanged;
+            if (spriteBatch != null)
+            {
+                spriteBatch.Dispose();
+            }
+            if (PrimitiveBatch != null)
+            {
+                PrimitiveBatch.Dispose();
+            }
         }
 
     }

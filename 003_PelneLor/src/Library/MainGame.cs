@@ -54,9 +54,15 @@ namespace PelneLor.Library
 
             if (isoStream != null)
             {
-                XmlSerializer serializer = new XmlSerializer(typeof(T));
-                serializer.Serialize(isoStream, data);
-                isoStream.Close();
+                try
+                {
+                    XmlSerializer serializer = new XmlSerializer(typeof(T));
+                    serializer.Serialize(isoStream, data);
+                }
+                finally
+                {
+                    isoStream.Close();
+                }
             }
 
         }
@@ -94,9 +100,15 @@ namespace PelneLor.Library
 
                 if (isoStream != null)
                 {
-                    XmlSerializer serializer = new XmlSerializer(typeof(T));
-                    data = serializer.Deserialize(isoStream);
-                    isoStream.Close();
+                    try
+                    {
+                        XmlSerializer serializer = new XmlSerializer(typeof(T));
+                        data = serializer.Deserialize(isoStream);
+                    }
+                    finally
+                    {
+                        isoStream.Close();
+                    }
                 }
 
             }
@@ -139,13 +151,13 @@ namespace PelneLor.Library
                             handled = gameScreenLayer.UpdateGameObjectInput(tc);
                             if (!handled)
                             {
-                                // The layer loop stops only when a layer's own UpdateInput reports
-                                // the touch handled.
                                 handled = gameScreenLayer.UpdateInput(tc);
-                                if (handled)
-                                {
-                                    break;
-                                }
+                            }
+                            // The layer loop stops at the first layer whose objects or own
+                            // UpdateInput report the touch handled.
+                            if (handled)
+                            {
+                                break;
                             }
                         }
                     }

@@ -61,5 +61,10 @@ namespace PelneLor.Library
             }
             vertices.Clear();
         }
+
+        public void Dispose()
+        {
+            effect.Dispose();
+        }
     }
 }

@@ -55,11 +55,16 @@ namespace PelneLor.Library
         {
             if (this.currentActiveScreen != null)
                 this.gameScreens[this.currentActiveScreen].Disable();
-            // The new screen is enabled and recorded only when its id is registered.
+            // The new screen is enabled and recorded only when its id is registered. Otherwise no
+            // screen is active.
             if (this.gameScreens.Keys.Contains(id))
             {
                 this.gameScreens[id].Enable();
                 this.currentActiveScreen = id;
+            }
+            else
+            {
+                this.currentActiveScreen = null;
             }
         }
 

@@ -61,9 +61,16 @@ namespace PelneLor.Library
             switch (alignment)
             {
                 case TextureStringAlignment.TopLeft:
+                    break;
                 case TextureStringAlignment.TopCenter:
+                    origin = new Vector2(0.5f * totalWidth, 0);
+                    break;
                 case TextureStringAlignment.TopRight:
+                    origin = new Vector2(totalWidth, 0);
+                    break;
                 case TextureStringAlignment.CenterLeft:
+                    origin = new Vector2(0, 0.5f * totalHeight);
+                    break;
                 case TextureStringAlignment.Center:
 
                     // One origin is used for every glyph, and it is in unscaled source-rectangle
@@ -72,12 +79,16 @@ namespace PelneLor.Library
                     origin = new Vector2(0.5f * totalWidth, 0.5f * totalHeight);
                     break;
                 case TextureStringAlignment.CenterRight:
+                    origin = new Vector2(totalWidth, 0.5f * totalHeight);
                     break;
                 case TextureStringAlignment.BottomLeft:
+                    origin = new Vector2(0, totalHeight);
                     break;
                 case TextureStringAlignment.BottomCenter:
+                    origin = new Vector2(0.5f * totalWidth, totalHeight);
                     break;
                 case TextureStringAlignment.BottomRight:
+                    origin = new Vector2(totalWidth, totalHeight);
                     break;
                 default:
                     break;
@@ -86,7 +97,8 @@ namespace PelneLor.Library
 
             for (int i = 0; i < text.Length; i++)
             {
-                spriteBatch.Draw(texture, position + new Vector2(offsetWidth, 0), characterMapping[text[i]], color, 0, origin, scale, effects, layerDepth);
+                // The advance turns with the glyphs, so the run is rotated about the position.
+                spriteBatch.Draw(texture, position + Vector2.Transform(new Vector2(offsetWidth, 0), Matrix.CreateRotationZ(rotation)), characterMapping[text[i]], color, rotation, origin, scale, effects, layerDepth);
                 // The advance is scaled, so spacing is given in unscaled glyph pixels.
                 offsetWidth += (characterMapping[text[i]].Width + spacing) * scale.X;
             }
