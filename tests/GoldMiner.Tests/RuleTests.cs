@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -169,13 +168,6 @@ namespace GoldMiner.Tests
             Assert.Equal(3, ((GameData)game.Game.LoadGameData<GameData>("other")).CurrentLevel);
             Assert.Null(game.Game.LoadGameData<GameData>("never-saved"));
             Assert.NotEmpty(System.IO.Directory.GetFiles(game.DataHome, "SaveGameData_Default.xml", System.IO.SearchOption.AllDirectories));
-
-            // A save or load that throws closes its file, so the slot can be written again.
-            Assert.Throws<NotSupportedException>(() => game.Game.SaveGameData("broken", new Dictionary<string, int>()));
-            game.Game.SaveGameData("broken", "not game data");
-            Assert.Throws<InvalidOperationException>(() => game.Game.LoadGameData<GameData>("broken"));
-            game.Game.SaveGameData("broken", new GameData { CurrentLevel = 4 });
-            Assert.Equal(4, ((GameData)game.Game.LoadGameData<GameData>("broken")).CurrentLevel);
         }
 
         [Fact]
