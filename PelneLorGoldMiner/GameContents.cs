@@ -56,7 +56,7 @@ namespace PelneLor.GoldMiner
         /// Four animation frames of the miner, each 105 by 134, placed side by side. Frame n starts
         /// at x = 105 * n.
         /// </summary>
-        public static Rectangle[] MinerOffests = new Rectangle[]
+        public static Rectangle[] MinerOffsets = new Rectangle[]
         {
             new Rectangle(0,0,105,134),
             new Rectangle(105,0,105,134),
@@ -68,7 +68,7 @@ namespace PelneLor.GoldMiner
         /// Four animation frames for animal 1, each 70 by 31. They are spaced 93 px apart starting
         /// at x = 15, so frame n starts at x = 15 + 93 * n.
         /// </summary>
-        public static Rectangle[] Animal1Offests = new Rectangle[]
+        public static Rectangle[] Animal1Offsets = new Rectangle[]
         {
             new Rectangle(15,13,70,31),
             new Rectangle(108,13,70,31),

@@ -61,7 +61,7 @@ namespace PelneLor.GoldMiner
                     case GoldType.Animal1:
                         // The animation frame advances faster as horizontal speed drops, cycling
                         // four frames; a zero X velocity divides by zero.
-                        spriteBatch.Draw(Texture, Screen.ConvertWorldToScreen(p), GameContents.Animal1Offests[(int)(this.TotalActualGameTime.TotalMilliseconds / Math.Abs(LinearVelocity.X)) % 4], Screen.Tint, Body.Rotation, LocalCenter, 1.0f, LinearVelocity.X < 0 ? SpriteEffects.None : SpriteEffects.FlipHorizontally, 0.0f);
+                        spriteBatch.Draw(Texture, Screen.ConvertWorldToScreen(p), GameContents.Animal1Offsets[(int)(this.TotalActualGameTime.TotalMilliseconds / Math.Abs(LinearVelocity.X)) % 4], Screen.Tint, Body.Rotation, LocalCenter, 1.0f, LinearVelocity.X < 0 ? SpriteEffects.None : SpriteEffects.FlipHorizontally, 0.0f);
                         break;
                     case GoldType.Bag1:
                         // Pulses scale between 0.96 and 1.06 once per second: at 0 or 999 ms the
@@ -296,7 +296,7 @@ namespace PelneLor.GoldMiner
                 if (this.Type == GoldType.Animal1)
                 {
                     // The animal body uses one animation frame's size, not the whole sprite sheet.
-                    base.CreateBodyFromRect(GameContents.Animal1Offests[0].Width, GameContents.Animal1Offests[0].Height);
+                    base.CreateBodyFromRect(GameContents.Animal1Offsets[0].Width, GameContents.Animal1Offsets[0].Height);
                 }
                 else
                 {

@@ -64,7 +64,7 @@ namespace PelneLor.GoldMiner
             }
 
             // The modulo keeps any value of the frame counter inside the offsets table.
-            var offsetRect = GameContents.MinerOffests[frame % GameContents.MinerOffests.Count()];
+            var offsetRect = GameContents.MinerOffsets[frame % GameContents.MinerOffsets.Count()];
             SpriteBatch.Draw(GameContents.TextureMiner1, Screen.ConvertWorldToScreen(Position + characterOffset), offsetRect, Screen.Tint, 0,
                 new Vector2(0.5f * offsetRect.Width, 0.5f * offsetRect.Height), 1, SpriteEffects.None, 0);
             SpriteBatch.End();

@@ -44,7 +44,7 @@ namespace PelneLor.GoldMiner
         private float lavaOffset = 0;
         private float lavaSpeed = 80;
 
-        private TimeSpan endlessLasRespawn = TimeSpan.Zero;
+        private TimeSpan endlessLastRespawn = TimeSpan.Zero;
         /// <summary>
         /// Endless-mode spawn pool. Only the first elapsed-seconds/5 entries can be drawn, so the
         /// list is ordered by how early each type may appear. For example, after 12 seconds only
@@ -93,7 +93,7 @@ namespace PelneLor.GoldMiner
             // second for the start layer, and the real level time is set when Starting ends.
             Timer = TimeSpan.FromSeconds(LevelTime);
             lastCloudRespawn = TimeSpan.Zero;
-            endlessLasRespawn = TimeSpan.Zero;
+            endlessLastRespawn = TimeSpan.Zero;
             foreach (var layer in Layers.Values)
             {
                 layer.Disable();
@@ -178,7 +178,7 @@ namespace PelneLor.GoldMiner
                     }
                     else if (GameContents.GameData.CurrentLevel <= 10)
                     {
-                        UpdateAustrilaLevel();
+                        UpdateAustraliaLevel();
                     }
                     else if (GameContents.GameData.CurrentLevel <= 20)
                     { 
@@ -195,7 +195,7 @@ namespace PelneLor.GoldMiner
             base.Update();
         }
 
-        private void UpdateAustrilaLevel()
+        private void UpdateAustraliaLevel()
         {
             // A new cloud appears at most every 2.5 seconds. A zero value means none has been
             // spawned since Initialize, so one spawns at once.
@@ -206,10 +206,10 @@ namespace PelneLor.GoldMiner
                 float x = Random.Next(-300, 300);
                 // The sideways drift is 10-14% of the offset, so a cloud drifts outward from
                 // wherever it starts. For example, x = -200 gives a drift of about -20 to -28.
-                float y = Random.Next(10, 15) / 100f * (float)x;
+                float drift = Random.Next(10, 15) / 100f * x;
                 float angle = Random.Next((int)(Math.PI * 15000), (int)(Math.PI * 25000)) / 10000f;
                 var power = 15;
-                cloud.LinearVelocity = new Vector2(y, power);
+                cloud.LinearVelocity = new Vector2(drift, power);
                 cloud.Position = new Vector2(400 + x, 380);
                 cloud.Mode = CloudMode.GrowOverTime;
                 cloud.Scale = Random.Next(1, 6) / 20f;
@@ -266,9 +266,9 @@ namespace PelneLor.GoldMiner
         {
             // Endless mode has no time limit, so the timer counts elapsed play time instead.
             Timer += ElapsedActualGameTime;
-            if (TotalActualGameTime > endlessLasRespawn.Add(TimeSpan.FromSeconds(1)))
+            if (TotalActualGameTime > endlessLastRespawn.Add(TimeSpan.FromSeconds(1)))
             {
-                endlessLasRespawn = TotalActualGameTime;
+                endlessLastRespawn = TotalActualGameTime;
                 var gold = GameObjectPool.Get<Gold>();
                 // The upper bound is exclusive and is capped at the pool size. During the first 5
                 // seconds maxCount is 0, so Random.Next(0, 0) returns index 0 (Special1).
@@ -481,12 +481,12 @@ namespace PelneLor.GoldMiner
                 LevelDefinition levelDefinition = Helper.LoadLevelDefinition(Game, GameContents.GameData.CurrentLevel);
                 CurrentTargetScore = levelDefinition.TargetScore;
                 PreviousTargetScore = lastLevelDefinition.TargetScore;
-                foreach (var gold in levelDefinition.GoldDefinitions)
+                foreach (var goldDefinition in levelDefinition.GoldDefinitions)
                 {
-                    var golds = GameObjectPool.Get<Gold>();
-                    golds.SetType(gold.Type);
-                    golds.Position = new Vector2(gold.X, gold.Y);
-                    this.golds.Add(golds);
+                    var gold = GameObjectPool.Get<Gold>();
+                    gold.SetType(goldDefinition.Type);
+                    gold.Position = new Vector2(goldDefinition.X, goldDefinition.Y);
+                    golds.Add(gold);
                 }
             }
             else if(GameContents.GameData.CurrentLevel == -1)

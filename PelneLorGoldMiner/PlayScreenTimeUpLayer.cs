@@ -120,29 +120,29 @@ namespace PelneLor.GoldMiner
                     description = "You have completed all levels!";
                     descriptionColor = new Color(243, 210, 0);
 
-                    StringBuilder s2 = new StringBuilder();
+                    StringBuilder unlockMessage = new StringBuilder();
 
                     // Each mode is unlocked only once. The message lists only what this run newly
                     // unlocked.
                     if (GameContents.GameData.EndlessModeEnabled == false)
                     {
-                        s2.AppendLine("- You unlocked Endless mode");
+                        unlockMessage.AppendLine("- You unlocked Endless mode");
                         GameContents.GameData.EndlessModeEnabled = true;
                     }
 
                     // Expert mode unlocks only after finishing all levels on Hard.
                     if (GameContents.GameData.Difficulty == Difficulty.Hard && GameContents.GameData.ExpertModeEnabled == false)
                     {
-                        s2.AppendLine("- You unlocked Expert mode");
+                        unlockMessage.AppendLine("- You unlocked Expert mode");
                         GameContents.GameData.ExpertModeEnabled = true;
                     }
 
                     // The box is shown only when something was unlocked. Otherwise asyncResult
                     // stays null and Update skips it.
-                    if (s2.Length > 0)
+                    if (unlockMessage.Length > 0)
                     {
                         List<string> buttons = new List<string>() { "OK" };
-                        asyncResult = Guide.BeginShowMessageBox("Congratulations!", s2.ToString(), buttons, 0, MessageBoxIcon.Alert, null, null);
+                        asyncResult = Guide.BeginShowMessageBox("Congratulations!", unlockMessage.ToString(), buttons, 0, MessageBoxIcon.Alert, null, null);
                     }
 
                     // After the final level, the level is set to -1 and saved, so the saved game
@@ -168,12 +168,12 @@ namespace PelneLor.GoldMiner
                 case PlayScreenTimeUpLayerMode.RegularFail:
                     title = "YOU LOSE";
                     titleColor = Color.Red;
-                    StringBuilder s = new StringBuilder();
-                    s.AppendFormat("You did not earn enough money to proceed.\n");
+                    StringBuilder failMessage = new StringBuilder();
+                    failMessage.AppendFormat("You did not earn enough money to proceed.\n");
                     // A fail always has score below target here, so the amount shown is positive.
-                    s.AppendFormat("         You need ${0} more.              ", screen.CurrentTargetScore - GameContents.GameData.CurrentScore);
+                    failMessage.AppendFormat("         You need ${0} more.              ", screen.CurrentTargetScore - GameContents.GameData.CurrentScore);
 
-                    description = s.ToString();
+                    description = failMessage.ToString();
                     descriptionColor = Color.White;
 
                     b = GameObjectPool.Get<DefaultButton>();
@@ -190,10 +190,10 @@ namespace PelneLor.GoldMiner
                 case PlayScreenTimeUpLayerMode.RegularPass:
                     title = "YOU WIN";
                     titleColor = Color.LightGreen;
-                    StringBuilder s1 = new StringBuilder();
-                    s1.AppendFormat("You achieved the goal!\n");
+                    StringBuilder passMessage = new StringBuilder();
+                    passMessage.AppendFormat("You achieved the goal!\n");
 
-                    description = s1.ToString();
+                    description = passMessage.ToString();
                     descriptionColor = Color.White;
 
                     b = GameObjectPool.Get<DefaultButton>();

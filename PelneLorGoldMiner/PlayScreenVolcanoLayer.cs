@@ -10,7 +10,7 @@ namespace PelneLor.GoldMiner
     /// </summary>
     public class PlayScreenVolcanoLayer : GameScreenLayer
     {
-        Vector2 vacanoScreenPosition = new Vector2(0, 90);
+        Vector2 volcanoScreenPosition = new Vector2(0, 90);
         TimeSpan lastSmoke = TimeSpan.Zero;
 
         public PlayScreenVolcanoLayer(GameScreen screen)
@@ -43,7 +43,7 @@ namespace PelneLor.GoldMiner
         {
             GraphicsDevice.BlendState = BlendState.AlphaBlend;
             SpriteBatch.Begin();
-            SpriteBatch.Draw(GameContents.TextureVolcano1, vacanoScreenPosition, Parent.Tint);
+            SpriteBatch.Draw(GameContents.TextureVolcano1, volcanoScreenPosition, Parent.Tint);
             SpriteBatch.End();
 
             base.Draw(gameTime);

@@ -19,7 +19,7 @@ namespace PelneLor.GoldMiner
 
         public int Cost;
         public ShopItemType Type;
-        public bool IsHightlighted;
+        public bool IsHighlighted;
 
         private Action BuyAction;
 
@@ -46,7 +46,7 @@ namespace PelneLor.GoldMiner
         {
             // Raising the draw order from 10 to 11 draws the selected item above its neighbours.
             DrawOrder = ShopScreen.Selection == this ? 11 : 10;
-            if (IsHightlighted)
+            if (IsHighlighted)
             {
                 GameContents.GameEffects["hook1"].Trigger(Screen.ConvertWorldToScreen(Position));
             }

@@ -36,7 +36,7 @@ namespace PelneLor.GoldMiner
 
         private string[] activeStory;
 
-        private string[] americaStory = new string[]
+        private string[] australiaStory = new string[]
         {
             "[NEWS] High-grade gold mines found in Bendigo,\n  a southeastern coastal city in Australia.", 
             "Hurry, get your slice of it,\n before it is too late..."
@@ -49,7 +49,7 @@ namespace PelneLor.GoldMiner
             "Don't miss the chance! You MUST go!!!"
         };
 
-        private string[] vocanoStory = new string[]
+        private string[] volcanoStory = new string[]
         {
             "[NEWS] The most valuable things are always\n     in the most dangerous place!",
             "Another gold mine is found in the volcano\n        at Big Island, Hawaii.",
@@ -74,13 +74,13 @@ namespace PelneLor.GoldMiner
             switch (GameContents.GameData.CurrentLevel)
             {
                 case 1:
-                    activeStory = americaStory;
+                    activeStory = australiaStory;
                     break;
                 case 11:
                     activeStory = nepalStory;
                     break;
                 case 21:
-                    activeStory = vocanoStory;
+                    activeStory = volcanoStory;
                     break;
             }
 
