@@ -64,18 +64,7 @@ namespace PelneLor.GoldMiner
                     //============ Draw the text ============
                     if (Text != null)
                     {
-                        // This measurement is never used; the text is drawn with the texture font.
-                        var textSize = GameContents.FontMedium.MeasureString(Text);
-                        Vector2 drawPosition;
-                        if (Texture == GameContents.TextureButton2)
-                        {
-                            drawPosition = Screen.ConvertWorldToScreen(Position);
-                        }
-                        else
-                        {
-                            drawPosition = Screen.ConvertWorldToScreen(Position);
-                        }
-                        Utility.DrawTextureString(SpriteBatch, GameContents.TextureDefaultFont1, GameContents.DefaultFontOffsets, Text, drawPosition,
+                        Utility.DrawTextureString(SpriteBatch, GameContents.TextureDefaultFont1, GameContents.DefaultFontOffsets, Text, Screen.ConvertWorldToScreen(Position),
                             TextureStringAlignment.Center, 1, 0, 0, color, SpriteEffects.None, 0);
                     }
                     break;

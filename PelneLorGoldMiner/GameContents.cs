@@ -575,45 +575,44 @@ namespace PelneLor.GoldMiner
             DefaultFontOffsets.Add('?', new Rectangle(381, 285, 24, 38));
             DefaultFontOffsets.Add(' ', new Rectangle(410, 285, 15, 38));
 
-            // Each effect is registered under a key and then cast to DrawableGameComponent so it
-            // can be given a draw order. XNA draws lower DrawOrder values first. trail1 (9) is
-            // drawn under the effects at 20 (buy1, bomb1, spark1, star1 to star4, hook1). Those in
-            // turn are drawn under the effects at 100 (mine1, trail2, trail3, select1, score1 to
-            // score4). The cast throws if an effect is not a DrawableGameComponent.
+            // Each effect is registered under a key and then given a draw order. XNA draws lower
+            // DrawOrder values first. trail1 (9) is drawn under the effects at 20 (buy1, bomb1,
+            // spark1, star1 to star4, hook1). Those in turn are drawn under the effects at 100
+            // (mine1, trail2, trail3, select1, score1 to score4).
             GameEffects.Add("buy1", "buy1");
-            ((DrawableGameComponent)GameEffects["buy1"]).DrawOrder = 20;
+            GameEffects["buy1"].DrawOrder = 20;
             GameEffects.Add("bomb1", "bomb1");
-            ((DrawableGameComponent)GameEffects["bomb1"]).DrawOrder = 20;
+            GameEffects["bomb1"].DrawOrder = 20;
             GameEffects.Add("mine1", "mine1");
-            ((DrawableGameComponent)GameEffects["mine1"]).DrawOrder = 100;
+            GameEffects["mine1"].DrawOrder = 100;
             GameEffects.Add("spark1", "spark1");
-            ((DrawableGameComponent)GameEffects["spark1"]).DrawOrder = 20;
+            GameEffects["spark1"].DrawOrder = 20;
             GameEffects.Add("star1", "star1");
-            ((DrawableGameComponent)GameEffects["star1"]).DrawOrder = 20;
+            GameEffects["star1"].DrawOrder = 20;
             GameEffects.Add("star2", "star2");
-            ((DrawableGameComponent)GameEffects["star2"]).DrawOrder = 20;
+            GameEffects["star2"].DrawOrder = 20;
             GameEffects.Add("star3", "star3");
-            ((DrawableGameComponent)GameEffects["star3"]).DrawOrder = 20;
+            GameEffects["star3"].DrawOrder = 20;
             GameEffects.Add("star4", "star4");
-            ((DrawableGameComponent)GameEffects["star4"]).DrawOrder = 20;
+            GameEffects["star4"].DrawOrder = 20;
             GameEffects.Add("hook1", "hook1");
-            ((DrawableGameComponent)GameEffects["hook1"]).DrawOrder = 20;
+            GameEffects["hook1"].DrawOrder = 20;
             GameEffects.Add("trail1", "trail1");
-            ((DrawableGameComponent)GameEffects["trail1"]).DrawOrder = 9;
+            GameEffects["trail1"].DrawOrder = 9;
             GameEffects.Add("trail2", "trail2");
-            ((DrawableGameComponent)GameEffects["trail2"]).DrawOrder = 100;
+            GameEffects["trail2"].DrawOrder = 100;
             GameEffects.Add("trail3", "trail3");
-            ((DrawableGameComponent)GameEffects["trail3"]).DrawOrder = 100;
+            GameEffects["trail3"].DrawOrder = 100;
             GameEffects.Add("select1", "select1");
-            ((DrawableGameComponent)GameEffects["select1"]).DrawOrder = 100;
+            GameEffects["select1"].DrawOrder = 100;
             GameEffects.Add("score1", "score1");
-            ((DrawableGameComponent)GameEffects["score1"]).DrawOrder = 100;
+            GameEffects["score1"].DrawOrder = 100;
             GameEffects.Add("score2", "score2");
-            ((DrawableGameComponent)GameEffects["score2"]).DrawOrder = 100;
+            GameEffects["score2"].DrawOrder = 100;
             GameEffects.Add("score3", "score3");
-            ((DrawableGameComponent)GameEffects["score3"]).DrawOrder = 100;
+            GameEffects["score3"].DrawOrder = 100;
             GameEffects.Add("score4", "score4");
-            ((DrawableGameComponent)GameEffects["score4"]).DrawOrder = 100;
+            GameEffects["score4"].DrawOrder = 100;
         }
         #endregion
     }

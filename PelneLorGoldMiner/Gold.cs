@@ -100,7 +100,7 @@ namespace PelneLor.GoldMiner
                     default:
                         // Ordinary objects shake in the last 9 seconds of a real level, not on
                         // level 0 and not while held by the hook.
-                        if (GameContents.GameData.CurrentLevel > 0 && playScreen.State == PlayScreenState.Playing && ((PlayScreen)Screen).Hooks[0].Gold != this)
+                        if (GameContents.GameData.CurrentLevel > 0 && playScreen.State == PlayScreenState.Playing && playScreen.Hooks[0].Gold != this)
                         {
                             if (playScreen.Timer.TotalSeconds <= 3)
                             {
@@ -368,7 +368,7 @@ namespace PelneLor.GoldMiner
         {
             GameContents.SoundGold1.Play();
             GameContents.GameEffects["score4"].Trigger(Screen.ConvertWorldToScreen(Position));
-            var text = (ScoreText)Screen.GameObjectPool.Get<ScoreText>();
+            var text = Screen.GameObjectPool.Get<ScoreText>();
             text.Text = itemText;
             text.Position = Position;
         }
@@ -424,7 +424,7 @@ namespace PelneLor.GoldMiner
             {
                 GameContents.GameEffects[effectKey].Trigger(Screen.ConvertWorldToScreen(Position));
             }
-            var text = (ScoreText)Screen.GameObjectPool.Get<ScoreText>();
+            var text = Screen.GameObjectPool.Get<ScoreText>();
             text.Text = finalScore.ToString();
             text.Position = Position;
             GameContents.GameData.CurrentScore += finalScore;

@@ -392,7 +392,7 @@ namespace PelneLor.GoldMiner
         {
             // The bomb is launched at four times the hook's speed along the current angle, and the
             // hook halts while it flies.
-            Bomb = (Bomb)Screen.GameObjectPool.Get<Bomb>();
+            Bomb = Screen.GameObjectPool.Get<Bomb>();
             Bomb.Position = Miner.Position;
             Bomb.LinearVelocity = InitialVelocity * 4;
 

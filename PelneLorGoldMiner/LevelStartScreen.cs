@@ -108,7 +108,7 @@ namespace PelneLor.GoldMiner
                     break;
 
                 default:
-                    tip = String.Format("{0}", this.tips[Random.Next(this.tips.Count())]);
+                    tip = this.tips[Random.Next(this.tips.Count())];
                     break;
             }
 
@@ -174,9 +174,9 @@ namespace PelneLor.GoldMiner
                         // Tint drops by 10 per frame, so going from white to black takes about 26
                         // frames.
                         float dim = -10f;
-                        Tint.R = (byte)MathHelper.Clamp((float)Tint.R + dim, 0f, 255f);
-                        Tint.G = (byte)MathHelper.Clamp((float)Tint.G + dim, 0f, 255f);
-                        Tint.B = (byte)MathHelper.Clamp((float)Tint.B + dim, 0f, 255f);
+                        Tint.R = (byte)MathHelper.Clamp(Tint.R + dim, 0f, 255f);
+                        Tint.G = (byte)MathHelper.Clamp(Tint.G + dim, 0f, 255f);
+                        Tint.B = (byte)MathHelper.Clamp(Tint.B + dim, 0f, 255f);
 
                         // Only R is checked because all three channels fall together from white.
                         if (Tint.R == 0)

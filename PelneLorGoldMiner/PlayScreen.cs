@@ -207,7 +207,6 @@ namespace PelneLor.GoldMiner
                 // The sideways drift is 10-14% of the offset, so a cloud drifts outward from
                 // wherever it starts. For example, x = -200 gives a drift of about -20 to -28.
                 float drift = Random.Next(10, 15) / 100f * x;
-                float angle = Random.Next((int)(Math.PI * 15000), (int)(Math.PI * 25000)) / 10000f;
                 var power = 15;
                 cloud.LinearVelocity = new Vector2(drift, power);
                 cloud.Position = new Vector2(400 + x, 380);

@@ -89,7 +89,6 @@ namespace PelneLor.GoldMiner
         {
             GraphicsDevice.BlendState = BlendState.AlphaBlend;
             SpriteBatch.Begin();
-            var parent = (PlayScreen)Parent;
             Utility.DrawTextureString(SpriteBatch, GameContents.TextureDefaultFont1, GameContents.DefaultFontOffsets, "PAUSED",
                 new Vector2(400, 130), TextureStringAlignment.Center, 2, 0, 0, Color.White, SpriteEffects.None, 0);
             SpriteBatch.End();

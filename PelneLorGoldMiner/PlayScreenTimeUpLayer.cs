@@ -330,8 +330,6 @@ namespace PelneLor.GoldMiner
         {
             SpriteBatch.Begin();
 
-            PlayScreen screen = (PlayScreen)Parent;
-
             Utility.DrawTextureString(SpriteBatch,
                                       GameContents.TextureDefaultFont1,
                                       GameContents.DefaultFontOffsets,

@@ -63,7 +63,7 @@ namespace PelneLor.GoldMiner
 
 			// Initialize buttons
 			{
-				nextButton = (DefaultButton)GameObjectPool.Get<DefaultButton>();
+				nextButton = GameObjectPool.Get<DefaultButton>();
 				nextButton.SetSize( GameContents.TextureButtonNext.Width, GameContents.TextureButtonNext.Height );
 				nextButton.Position = new Vector2(
 					800 - 0.5f * GameContents.TextureButtonNext.Width,
@@ -79,7 +79,7 @@ namespace PelneLor.GoldMiner
 					};
 				};
 
-				exitButton = (DefaultButton)GameObjectPool.Get<DefaultButton>();
+				exitButton = GameObjectPool.Get<DefaultButton>();
 				exitButton.SetSize( GameContents.TextureButtonMenu.Width, GameContents.TextureButtonMenu.Height );
 				exitButton.Position = new Vector2(
 					0.5f * GameContents.TextureButtonMenu.Width,
@@ -103,7 +103,7 @@ namespace PelneLor.GoldMiner
 			for( int i = 0; i < currentLevelDefinition.Bomb; i++ )
 			{
 				if( slotOffset == slots.Count() ) break;
-				ShopItemButton button = (ShopItemButton)GameObjectPool.Get<ShopItemButton>();
+				ShopItemButton button = GameObjectPool.Get<ShopItemButton>();
 				button.SetType( ShopItemType.Bomb );
 				button.Position = slots[slotOffset];
 				slotOffset++;
@@ -111,7 +111,7 @@ namespace PelneLor.GoldMiner
 			for( int i = 0; i < currentLevelDefinition.Knowledge; i++ )
 			{
 				if( slotOffset == slots.Count() ) break;
-				ShopItemButton button = (ShopItemButton)GameObjectPool.Get<ShopItemButton>();
+				ShopItemButton button = GameObjectPool.Get<ShopItemButton>();
 				button.SetType( ShopItemType.Knowledge );
 				button.Position = slots[slotOffset];
 				slotOffset++;
@@ -119,7 +119,7 @@ namespace PelneLor.GoldMiner
 			for( int i = 0; i < currentLevelDefinition.Luck; i++ )
 			{
 				if( slotOffset == slots.Count() ) break;
-				ShopItemButton button = (ShopItemButton)GameObjectPool.Get<ShopItemButton>();
+				ShopItemButton button = GameObjectPool.Get<ShopItemButton>();
 				button.SetType( ShopItemType.Luck );
 				button.Position = slots[slotOffset];
 				slotOffset++;
@@ -127,7 +127,7 @@ namespace PelneLor.GoldMiner
 			for( int i = 0; i < currentLevelDefinition.Strength; i++ )
 			{
 				if( slotOffset == slots.Count() ) break;
-				ShopItemButton button = (ShopItemButton)GameObjectPool.Get<ShopItemButton>();
+				ShopItemButton button = GameObjectPool.Get<ShopItemButton>();
 				button.SetType( ShopItemType.Strength );
 				button.Position = slots[slotOffset];
 				slotOffset++;

@@ -74,7 +74,7 @@ namespace PelneLor.GoldMiner
 			{
 				#region New game
 
-				DefaultButton button = (DefaultButton)GameObjectPool.Get<DefaultButton>();
+				DefaultButton button = GameObjectPool.Get<DefaultButton>();
 				button.SetSize( 224, 74 );
 				button.Position = ConvertScreenToWorld( menuScreenTopLeft + new Vector2( 112, 64 ) );
 				button.PressedAction = () =>
@@ -91,7 +91,7 @@ namespace PelneLor.GoldMiner
 
 				#region Start Action
 
-				button = (DefaultButton)GameObjectPool.Get<DefaultButton>();
+				button = GameObjectPool.Get<DefaultButton>();
 				button.SetSize( 228, 74 );
 				button.SoundEffect = GameContents.SoundGold1;
 				button.Position = ConvertScreenToWorld( menuScreenTopLeft + new Vector2( 114, 139 ) );
@@ -105,7 +105,7 @@ namespace PelneLor.GoldMiner
 
 				#region Endless
 
-				button = (DefaultButton)GameObjectPool.Get<DefaultButton>();
+				button = GameObjectPool.Get<DefaultButton>();
 				button.Texture = GameContents.GameData.EndlessModeEnabled ? GameContents.TextureEndless1 : GameContents.TextureEndless2;
 				button.SetSize( GameContents.TextureEndless1.Width, GameContents.TextureEndless1.Height );
 				button.SoundEffect = GameContents.SoundGold1;
@@ -128,7 +128,7 @@ namespace PelneLor.GoldMiner
 
 				#region Credit
 
-				button = (DefaultButton)GameObjectPool.Get<DefaultButton>();
+				button = GameObjectPool.Get<DefaultButton>();
 				button.SetSize( 224, 74 );
 				button.SoundEffect = GameContents.SoundGold1;
 				button.Position = ConvertScreenToWorld( menuScreenTopLeft + new Vector2( 265, 286 ) );
@@ -248,7 +248,7 @@ namespace PelneLor.GoldMiner
 				{
 					lastCloudRespawn = TotalActualGameTime;
 
-					var cloud = (Cloud)GameObjectPool.Get<Cloud>();
+					var cloud = GameObjectPool.Get<Cloud>();
 					// The cloud starts just off the left edge. Lower clouds, with a larger Y, move
 					// faster and look bigger. For example, Y=180 gives speed 20 and scale 0.25,
 					// while Y=479 gives about 35 and 1.0.

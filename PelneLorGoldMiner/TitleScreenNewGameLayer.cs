@@ -21,8 +21,6 @@ namespace PelneLor.GoldMiner
             // Pooled objects are recycled first so the menu never shows duplicate buttons.
             GameObjectPool.RecycleAll();
             #region Menu
-            var parent = (TitleScreen)Parent;
-
             DefaultButton defaultButton = null;
 
             defaultButton = GameObjectPool.Get<DefaultButton>();

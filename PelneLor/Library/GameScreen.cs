@@ -134,7 +134,7 @@ namespace PelneLor.Library
         }
 
         public MainGame MainGame { get { return (MainGame)Game; } }
-        public ScreenManager ScreenManager { get { return ((MainGame)Game).ScreenManager; } }
+        public ScreenManager ScreenManager { get { return MainGame.ScreenManager; } }
 
 
         public override void Enable()
@@ -293,16 +293,10 @@ namespace PelneLor.Library
             // must be a GameObject.
             foreach (TouchLocation location in touchCollection)
             {
-                int id = location.Id;
-
-                GameObjectTouchArg args = new GameObjectTouchArg();
-                args.Id = id;
-                args.State = GameObjectTouchState.Canceled;
-
                 foreach (Body body in this.World.BodyList)
                 {
                     GameObject go = body.UserData as GameObject;
-                    if (go.IsActive && !go.IsPaused && ((GameObject)body.UserData).UpdateInput(location))
+                    if (go.IsActive && !go.IsPaused && go.UpdateInput(location))
                     {
                         handled = true;
                         break;

@@ -46,7 +46,6 @@ namespace PelneLor.Library
         {
             float totalWidth = 0;
             float totalHeight = 0;
-            float height = 0;
             for (int i = 0; i < text.Length; i++)
             {
                 // totalWidth is the sum of the unscaled glyph widths, and totalHeight is the
@@ -54,7 +53,6 @@ namespace PelneLor.Library
                 totalWidth += characterMapping[text[i]].Width;
                 totalHeight = (totalHeight > characterMapping[text[i]].Height) ? totalHeight : characterMapping[text[i]].Height;
             }
-            height = height * scale.Y;
 
             Vector2 origin = new Vector2();
 
