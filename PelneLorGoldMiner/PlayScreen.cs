@@ -115,10 +115,10 @@ namespace PelneLor.GoldMiner
                     {
                         if (GameContents.GameData.CurrentLevel > 0)
                         {
-                            // Normal difficulty gets 70 seconds and any other difficulty 60, so
-                            // LevelTime plays no part here. Endless mode starts from 0 because
-                            // UpdateEndlessLevel counts the timer upward.
-                            Timer = GameContents.GameData.Difficulty == Difficulty.Normal ? TimeSpan.FromSeconds(70) : TimeSpan.FromSeconds(60);
+                            // Normal difficulty gets 70 seconds and any other difficulty
+                            // LevelTime, 60. Endless mode starts from 0 because UpdateEndlessLevel
+                            // counts the timer upward.
+                            Timer = GameContents.GameData.Difficulty == Difficulty.Normal ? TimeSpan.FromSeconds(70) : TimeSpan.FromSeconds(LevelTime);
                         }
                         else
                         {
