@@ -18,8 +18,8 @@ namespace PelneLor.GoldMiner
     {
         public const float InitialLength = 50;
         /// <summary>
-        /// Not read by the shown code; the reel-in length is set by the screen bounds check and by
-        /// hitting an item.
+        /// Not read anywhere; the reel-in length is set by the screen bounds check and by hitting
+        /// an item.
         /// </summary>
         public const float MaxLength = 500;
         

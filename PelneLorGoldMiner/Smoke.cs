@@ -8,7 +8,7 @@ namespace PelneLor.GoldMiner
 {
     /// <summary>
     /// Additive smoke puff that rises from a fixed point, growing and fading in, and returns to the
-    /// pool below Y 900.
+    /// pool once it rises past Y 900.
     /// </summary>
     public class Smoke : GameObject
     {
@@ -42,7 +42,8 @@ namespace PelneLor.GoldMiner
             // overflows the byte.
             alpha = alpha > 200 ? alpha : (byte)(alpha + 20);
 
-            // The smoke recycles itself once it has drifted past the bottom of the screen.
+            // The smoke recycles itself once it has drifted well past the top of the screen, since
+            // world Y grows upward.
             if (Position.Y > 900)
             {
                 Screen.GameObjectPool.Recycle(this);
