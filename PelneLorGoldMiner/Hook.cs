@@ -286,13 +286,13 @@ namespace PelneLor.GoldMiner
             float ropeWidth = GameContents.TextureRope1.Width;
             float ropeHeight = GameContents.TextureRope1.Height;
 
-            float yDiff = (float)Math.Sin(theta) * ropeHeight;
-            float xDiff = (float)Math.Cos(theta) * ropeHeight;
+            float xDiff = (float)Math.Sin(theta) * ropeHeight;
+            float yDiff = (float)Math.Cos(theta) * ropeHeight;
 
-            Vector2 minerHoldPoint = Miner.Position - new Vector2(yDiff, xDiff) * 0.2f;
-            Vector2 position = Position - new Vector2(yDiff, xDiff) * 0.8f;
+            Vector2 minerHoldPoint = Miner.Position - new Vector2(xDiff, yDiff) * 0.2f;
+            Vector2 position = Position - new Vector2(xDiff, yDiff) * 0.8f;
             Vector2 originPoint = new Vector2(0.5f * ropeWidth, 0.5f * ropeHeight);
-            Vector2 ropePosition = position - new Vector2(0.5f * yDiff, 0.5f * xDiff);
+            Vector2 ropePosition = position - new Vector2(0.5f * xDiff, 0.5f * yDiff);
 
             float distanceDrawn = 0f;
             float distanceToDraw = Vector2.Distance(position, minerHoldPoint);
@@ -310,8 +310,8 @@ namespace PelneLor.GoldMiner
                 }
                 SpriteBatch.Draw(GameContents.TextureRope1, Screen.ConvertWorldToScreen(ropePosition), sourceRectangle, Screen.Tint, (float)theta, originPoint, 1f, SpriteEffects.None, 0.0f);
 
-                ropePosition.X = ropePosition.X - yDiff;
-                ropePosition.Y = ropePosition.Y - xDiff;
+                ropePosition.X = ropePosition.X - xDiff;
+                ropePosition.Y = ropePosition.Y - yDiff;
 
                 distanceDrawn += ropeHeight;
             }
